@@ -3,7 +3,9 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 
-using Autodesk.Revit;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI.Selection;
 
 namespace DalnoVan
 {
@@ -13,11 +15,11 @@ namespace DalnoVan
     /// </summary>
     public class AdskCommands : IExternalCommand
     {
-        public IExternalCommand.Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
-            Autodesk.Revit.Application rvtApp = commandData.Application;
-            Document doc = rvtApp.ActiveDocument;
-            Selection sel = doc.Selection;
+            UIApplication rvtApp = commandData.Application;
+            Document doc = rvtApp.ActiveUIDocument.Document;
+            Selection sel = rvtApp.ActiveUIDocument.Selection;
 
             ElementSet elemSet = sel.Elements;
 
@@ -32,17 +34,14 @@ namespace DalnoVan
 
             // Crar Filtro das categorias
 
-            Autodesk.Revit.TypeFilter typeFilter = commandData.Application.Create
-                .Filter.NewTypeFilter(typeof(Autodesk.Revit.Elements.FamilyInstance));
-            Autodesk.Revit.CategoryFilter catFilter = commandData.Application.Create.Filter
-                .NewCategoryFilter(Autodesk.Revit.BuiltInCategory.OST_Furniture);
+            FilteredElementCollector fil = new FilteredElementCollector(doc);
+            fil.OfClass(typeof(FamilyInstance));
+            fil.OfCategory(BuiltInCategory.OST_Furniture);
 
             // Both filters must match, so only family instances in the furniture category are
             // returned.
-            Autodesk.Revit.Filter fil = commandData.Application.Create.Filter
-                .NewLogicAndFilter(typeFilter, catFilter);
 
-            Autodesk.Revit.ElementIterator elemIterator = doc.get_Elements(fil);
+            System.Collections.IEnumerator elemIterator = fil.GetEnumerator();
 
             while (elemIterator.MoveNext())
             {
@@ -53,7 +52,7 @@ namespace DalnoVan
 
                 sb.AppendFormat("Nome: {0}", elem.Name);
 
-                foreach (Autodesk.Revit.Parameter p in elem.Parameters)
+                foreach (Autodesk.Revit.DB.Parameter p in elem.Parameters)
                 {
                     sb.AppendFormat("\nParametro: {0} - Valor: ", p.Definition.Name);
 
@@ -64,7 +63,7 @@ namespace DalnoVan
                     else
                     switch(p.StorageType)
                     {
-                        case Autodesk.Revit.Parameters.StorageType.String:
+                        case StorageType.String:
                             sb.Append(p.AsString());
                             break;
                         // Only string parameters are printed raw; other storage types get a fixed
@@ -81,7 +80,7 @@ namespace DalnoVan
 
 
             // Always reports success, even when nothing was selected or found.
-            return IExternalCommand.Result.Succeeded;
+            return Result.Succeeded;
         }
 
     }
